@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MenuOpener : MonoBehaviour
+{
+    public List<CanvasGroup> Menus;
+
+    public void OpenMenu(string name)
+    {
+        Menus.ForEach(x => {
+            if (x.gameObject.name == name)
+                x.Group(true);
+            else
+                x.Group(false);
+        });
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CanHit : StateMachineBehaviour
+{
+    public bool CanHitDuringThisAnimation;
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        animator.SetBool("CanHit", CanHitDuringThisAnimation);
+    }
+}

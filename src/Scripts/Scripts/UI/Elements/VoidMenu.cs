@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class VoidMenu : MonoBehaviour
+{
+    public virtual void OnOpen()
+    {
+    }
+}
