@@ -30,6 +30,11 @@ public class EnvironmentManager : MonoBehaviour
 
     List<EntityDisabler> entities;
     List<EntityDisabler> remove;
+
+    void Start() => Player.OnInitialized += OnPlayer;
+    void OnDestroy() => Player.OnInitialized -= OnPlayer;
+    void OnPlayer(Player player) => Init();
+
     public void Init()
     {
         t = Player.Instance.transform;

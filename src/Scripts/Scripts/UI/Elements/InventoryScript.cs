@@ -28,6 +28,8 @@ public class InventoryScript : UIElement
             GameObject o = Instantiate(itemSlot, slotParent);
             var script = o.GetComponent<ItemSlotScript>();
             script.UpdateSlot(Inventory.GetSlot(i));
+            script.hover = () => OnHover(x);
+            script.stophover = () => info.Show(false);
             slots.Add(script);
         }
 

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace EasingFunctions
+{
+    public static class EaseMethods
+    {
+        public static float OutSine(float x) => Mathf.Sin(x * Mathf.PI / 2);
+    }
+}

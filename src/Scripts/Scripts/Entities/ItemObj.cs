@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ItemObj : ScriptableObject
+{
+    public Sprite sprite;
+    public string description;
+    public int category;
+}
