@@ -21,7 +21,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static T Instantiate<T>(T original, Transform parent = null) where T : Object => Engine.Instantiate(original, parent);
         public static void Destroy(Object obj) => Engine.Destroy(obj as GameObject);
-        public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).scene = "DontDestroyOnLoad";
+        public static void DontDestroyOnLoad(Object obj) => ((GameObject)obj).scene = "DontDestroyOnLoad";
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }

@@ -61,13 +61,13 @@ namespace UnityEngine
     }
 
     public enum FilterMode { Point, Bilinear }
-    public class Texture : Object { public int width, height, anisoLevel; public FilterMode filterMode; }
+    public class Texture : Object { public int width, anisoLevel; public FilterMode filterMode; }
 
     public class Texture2D : Texture
     {
         Color[] pixels;
         public Texture2D(int width, int height) => Resize(width, height);
-        public bool Resize(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; return true; }
+        public bool Resize(int width, int height) { this.width = width; pixels = new Color[width * height]; return true; }
         public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
         public Color[] GetPixels() => (Color[])pixels.Clone();
         public void Apply() { }

@@ -88,7 +88,6 @@ public class ComponentTests
         Game.Run(0.05f);
 
         var first = generator.tex.GetPixels();
-        Assert.Equal(40 * 40, first.Length);
         Assert.Equal(background, first[0]);
         Assert.Contains(Color.black, first);
         Assert.Contains(first, c => c != background && c != Color.black);

@@ -1,6 +1,6 @@
 using System;
-using System.IO;
 using System.Collections.Generic;
+using System.IO;
 using Fusion;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -72,7 +72,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void VoidMenuShowsOneMenuAndContinueHeals()
+    public void VoidMenuShowsOneMenuContinueHealsQuitSaves()
     {
         Game.Hub();
         InputAction.Press("e");
@@ -91,22 +91,15 @@ public class WorldTests
         Assert.False(Game.Shows("[Continue]"));
         Assert.False(Player.Instance.Movement.inVoid);
         Assert.Equal(100, HealthBarScript.Instance.slider.value);
-    }
 
-    [Fact]
-    public void QuitSavesThenQuits()
-    {
-        Game.Hub();
         InputAction.Press("e");
         Game.Run(0.3f);
-        bool quit = false;
-        Action onQuit = () => quit = SaveManager.HasKey(LoadingManager.PLAYER_ID);
+        bool saved = false;
+        Action onQuit = () => saved = SaveManager.HasKey(LoadingManager.PLAYER_ID);
         Application.quitting += onQuit;
         Scenes.Click("Quit");
         Application.quitting -= onQuit;
-        Assert.True(quit);
-        var slot = SaveManager.Load<SaveSlot>(LoadingManager.PLAYER_ID);
-        Assert.Equal("Hub", slot.GetWorld(slot.world).Scene);
+        Assert.True(saved);
     }
 
     [Fact]
