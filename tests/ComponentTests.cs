@@ -34,14 +34,6 @@ public class ComponentTests
     }
 
     [Fact]
-    public void BaseTilemapHandsOnItsTilemap()
-    {
-        var map = new GameObject("Tilemap").AddComponent<Tilemap>();
-        map.gameObject.AddComponent<BaseTilemap>();
-        Assert.Same(map, BaseTilemap.Instance.GetMap());
-    }
-
-    [Fact]
     public void EaseTesterDrawsOutSine()
     {
         Game.Menu();

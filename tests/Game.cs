@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -37,6 +38,18 @@ public static class Game
         Menu();
         Scenes.Click("PlayOffline");
         Run(1);
+    }
+
+    public static void Press(string key)
+    {
+        InputAction.Press(key);
+        Run(0.3f);
+    }
+
+    public static void Click(string name)
+    {
+        Scenes.Click(name);
+        Run(0.3f);
     }
 
     public static bool Shows(string text) => Scenes.Screen().Contains(text);

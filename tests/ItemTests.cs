@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -31,8 +30,7 @@ public class ItemTests
     {
         Game.Hub();
         Inventory.PickupItems(new List<ItemSlot> { new ItemSlot(Item("Stone", 2), 4), new ItemSlot(Item("Wood", 1), 7) });
-        InputAction.Press("tab");
-        Game.Run(0.3f);
+        Game.Press("tab");
         var slots = Object.FindObjectsOfType<ItemSlotScript>();
         Assert.Equal(70, slots.Length);
         Assert.Equal(new[] { "7", "4", "" }, slots.Take(3).Select(s => s.GetComponentInChildren<TextMeshProUGUI>().text));

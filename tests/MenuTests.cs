@@ -12,8 +12,7 @@ public class MenuTests
     public void OpenMenuShowsOnlyThatMenu()
     {
         Game.Menu();
-        Scenes.Click("Credits");
-        Game.Run(0.3f);
+        Game.Click("Credits");
         Assert.True(Game.Shows("Made with Unity and Photon Fusion"));
         Assert.False(Game.Shows("[PlayOffline]"));
     }
@@ -36,8 +35,7 @@ public class MenuTests
     public void PlayOnlineWantsANameThenAConnection()
     {
         Game.Menu();
-        Scenes.Click("PlayOnline");
-        Game.Run(0.3f);
+        Game.Click("PlayOnline");
         Assert.True(Game.Shows("Set a name first."));
         Game.Run(1);
         Assert.False(Game.Shows("Set a name first."));

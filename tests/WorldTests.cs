@@ -57,8 +57,7 @@ public class WorldTests
         Assert.True(Game.Shows(Prompt));
         Player.Instance.transform.position = new Vector3(20, 0, 0);
         Game.Run(0.3f);
-        InputAction.Press("e");
-        Game.Run(0.3f);
+        Game.Press("e");
         Assert.False(Game.Shows(Prompt));
         Assert.False(Game.Shows("[Continue]"));
 
@@ -75,25 +74,20 @@ public class WorldTests
     public void VoidMenuShowsOneMenuContinueHealsQuitSaves()
     {
         Game.Hub();
-        InputAction.Press("e");
-        Game.Run(0.3f);
-        Scenes.Click("Levels");
-        Game.Run(0.3f);
+        Game.Press("e");
+        Game.Click("Levels");
         Assert.True(Game.Shows("Strength<pos=50%><size=87%>0 -> <color=white>0"));
-        Scenes.Click("Quests");
-        Game.Run(0.3f);
+        Game.Click("Quests");
         Assert.True(Game.Shows("Quests"));
         Assert.False(Game.Shows("[Apply]"));
 
         Player.Instance.Health.hp = 10;
-        Scenes.Click("Continue");
-        Game.Run(0.3f);
+        Game.Click("Continue");
         Assert.False(Game.Shows("[Continue]"));
         Assert.False(Player.Instance.Movement.inVoid);
         Assert.Equal(100, HealthBarScript.Instance.slider.value);
 
-        InputAction.Press("e");
-        Game.Run(0.3f);
+        Game.Press("e");
         bool saved = false;
         Action onQuit = () => saved = SaveManager.HasKey(LoadingManager.PLAYER_ID);
         Application.quitting += onQuit;
@@ -110,10 +104,8 @@ public class WorldTests
         int updates = 0;
         Action onUpdate = () => updates++;
         Inventory.UpdateStats += onUpdate;
-        InputAction.Press("e");
-        Game.Run(0.3f);
-        Scenes.Click("Levels");
-        Game.Run(0.3f);
+        Game.Press("e");
+        Game.Click("Levels");
         Scenes.Click("Plus");
         Scenes.Click("Plus");
         Assert.True(Game.Shows("Strength<pos=50%><size=87%>0 -> <color=#00D1FF>1"));
@@ -130,13 +122,11 @@ public class WorldTests
     public void MapKeyTogglesTheMapButNotOverAnotherWindow()
     {
         Game.Hub();
-        InputAction.Press("m");
-        Game.Run(0.3f);
+        Game.Press("m");
         Assert.True(Game.Shows("Map"));
         InputAction.Press("m");
         InputAction.Press("tab");
-        InputAction.Press("m");
-        Game.Run(0.3f);
+        Game.Press("m");
         Assert.False(Game.Shows("Map"));
         Assert.True(Game.Shows("Inventory"));
     }
@@ -148,8 +138,7 @@ public class WorldTests
         Scenes.Type("Name", "Ada");
         Scenes.Click("PlayOffline");
         Game.Run(1);
-        InputAction.Press("t");
-        Game.Run(0.3f);
+        Game.Press("t");
         Scenes.Type("ChatInput", "");
         Scenes.Type("ChatInput", "hello");
         Game.Run(0.3f);
@@ -165,8 +154,7 @@ public class WorldTests
     {
         Game.Hub();
         var text = Game.Find<TMPro.TextMeshProUGUI>("FPS");
-        InputAction.Press("f3");
-        Game.Run(0.3f);
+        Game.Press("f3");
         Assert.True(Game.Shows($"{(int)(1f / 0.05f)}"));
         InputAction.Press("f3");
         Assert.False(text.enabled);
