@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 
+const string usage = "press KEY | click NAME | type NAME TEXT | wait SECONDS";
 bool quit = false;
 var clock = Stopwatch.StartNew();
 var lines = new BlockingCollection<string>();
@@ -40,8 +41,12 @@ while (!quit && !lines.IsCompleted)
             case "click": Scenes.Click(words[1]); break;
             case "type": Scenes.Type(words[1], words.Length > 2 ? words[2] : ""); break;
             case "wait": wait = double.Parse(words[1], CultureInfo.InvariantCulture); break;
-            default: Console.WriteLine("press KEY | click NAME | type NAME TEXT | wait SECONDS"); break;
+            default: Console.WriteLine(usage); break;
         }
+    }
+    catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+    {
+        Console.WriteLine(usage);
     }
     catch (InvalidOperationException)
     {

@@ -25,7 +25,6 @@ public static class Game
         Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString()));
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         LoadingManager.PLAYER_NAME = null;
-        UIElement.elements.Clear();
         Inventory.ItemInventory.Clear();
         Inventory.Stats.ForEach(s => s.Level = 0);
         Object.FindObjectsOfType<CantDoThat>().ToList().ForEach(c => Object.Destroy(c.gameObject));

@@ -129,6 +129,10 @@ public class WorldTests
         Game.Press("m");
         Assert.False(Game.Shows("Map"));
         Assert.True(Game.Shows("Inventory"));
+
+        Game.Hub();
+        Game.Press("m");
+        Assert.True(Game.Shows("Map"));
     }
 
     [Fact]

@@ -25,8 +25,9 @@ public class MapManager : UIElement
 
         base.Toggle();
     }
-    private void OnDestroy()
+    protected override void OnDestroy()
     {
+        base.OnDestroy();
         input.Disable();
     }
 }

@@ -13,6 +13,10 @@ public class UIElement : MonoBehaviour
     {
         elements.Add(this);
     }
+    protected virtual void OnDestroy()
+    {
+        elements.Remove(this);
+    }
     public virtual void Open()
     {
         IsOpen = true;
