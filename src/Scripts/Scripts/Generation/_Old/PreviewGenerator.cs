@@ -133,16 +133,16 @@ public class PreviewGenerator : MonoBehaviour
 
     bool CheckEdge(ref Color[,] colors, ref int x, ref int y)
     {
-        bool n = LookAt(x - 1, y - 1, ref colors);
-        bool nw = LookAt(x + 1, y - 1, ref colors);
-        bool w = LookAt(x + 1, y + 1, ref colors);
-        bool sw = LookAt(x - 1, y + 1, ref colors);
-        bool s = LookAt(x + 1, y, ref colors);
-        bool se = LookAt(x - 1, y, ref colors);
-        bool e = LookAt(x, y + 1, ref colors);
-        bool ne = LookAt(x, y - 1, ref colors);
-        if (!(n || nw || w || sw || s || se || e))
-            return ne;
+        bool sw = LookAt(x - 1, y - 1, ref colors);
+        bool se = LookAt(x + 1, y - 1, ref colors);
+        bool ne = LookAt(x + 1, y + 1, ref colors);
+        bool nw = LookAt(x - 1, y + 1, ref colors);
+        bool e = LookAt(x + 1, y, ref colors);
+        bool w = LookAt(x - 1, y, ref colors);
+        bool n = LookAt(x, y + 1, ref colors);
+        bool s = LookAt(x, y - 1, ref colors);
+        if (!(sw || se || ne || nw || e || w || n))
+            return s;
         return true;
     }
 
@@ -153,10 +153,7 @@ public class PreviewGenerator : MonoBehaviour
         if (_x > colors.GetLength(0) - 1 || _y > colors.GetLength(1) - 1)
             return false;
         Color c = colors[_x, _y];
-        bool isBG = c != BG;
-        bool notBlack = c != Color.black;
-        bool b = isBG && notBlack;
-        return b;
+        return c != BG && c != Color.black;
     }
 
     void GenerateTile(int x, int y, float h, float b, ref Color[,] pixels)
