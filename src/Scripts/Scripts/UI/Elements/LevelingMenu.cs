@@ -46,7 +46,7 @@ public class LevelingMenu : VoidMenu
 
     void UpdateSlots()
     {
-        int currnetTotal = 0;
+        int currentTotal = 0;
         int newTotal = 0;
 
         foreach (var s in statObjects)
@@ -55,7 +55,7 @@ public class LevelingMenu : VoidMenu
 
             s.tmp.text = $"{s.statistic.Name}<pos=50%><size=87%>{lvl} -> <color={GetCol(lvl, lvl + s.increase)}>{lvl + s.increase}";
 
-            currnetTotal += lvl;
+            currentTotal += lvl;
             newTotal += lvl + s.increase;
 
             var flInc = s.statistic.Level + s.increase - 1;
@@ -63,9 +63,9 @@ public class LevelingMenu : VoidMenu
             s.plus.interactable = flInc < MAX_STAT_LVL;
         }
 
-        levelText.text = $"Level<pos=50%><size=87%>{currnetTotal} -> <color={GetCol(currnetTotal, newTotal)}>{newTotal}";
+        levelText.text = $"Level<pos=50%><size=87%>{currentTotal} -> <color={GetCol(currentTotal, newTotal)}>{newTotal}";
 
-        int totalXp = GetTotalXp(currnetTotal, newTotal);
+        int totalXp = GetTotalXp(currentTotal, newTotal);
         int newXp = GetXP(GetTotalNewLVL() );
 
         xpText.text = $"Cost<pos=50%><size=87%><color={GetCol(newXp, Inventory.XP - totalXp)}>{Inventory.XP - totalXp} xp / {newXp} xp</color>\n" +
@@ -90,8 +90,7 @@ public class LevelingMenu : VoidMenu
 
     int GetXP(int Lvl)
     {
-        int rx = Mathf.FloorToInt((0.02f * Lvl * Mathf.Pow(Lvl + 81, 1.3f) * 0.1f) + 1);
-        return rx;
+        return Mathf.FloorToInt((0.02f * Lvl * Mathf.Pow(Lvl + 81, 1.3f) * 0.1f) + 1);
     }
 
     int GetTotalXp(int start, int level)
